@@ -1,14 +1,11 @@
 using System;
 using System.Collections.Generic;
-using Plugin.CurrentActivity;
 using Android.Content;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
 using DeckShelf.Layout;
 using Android.Gms.Ads;
 using FFImageLoading.Forms;
-using Android.Graphics.Drawables;
-using Android.Graphics;
 using Android.Content.Res;
 
 namespace DeckShelf

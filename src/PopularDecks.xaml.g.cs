@@ -270,7 +270,7 @@ namespace DeckShelf {
             global::Xamarin.Forms.StackLayout centerLoadingStack = new global::Xamarin.Forms.StackLayout();
             global::Xamarin.Forms.AbsoluteLayout pageLayout = new global::Xamarin.Forms.AbsoluteLayout();
             global::System.Object types = this;
-            global::Xamarin.Forms.Internals.NameScope nameScope = new global::Xamarin.Forms.Internals.NameScope();
+            global::Xamarin.Forms.Internals.INameScope nameScope = new global::Xamarin.Forms.Internals.NameScope();
             global::Xamarin.Forms.Internals.NameScope.SetNameScope(this, nameScope);
             nameScope.RegisterName("decks_stackLayout", decks_stackLayout_nonew);
             if (decks_stackLayout_nonew.StyleId == null)

@@ -11,6 +11,11 @@ namespace DeckShelf
         
         public DateTime CreationDate;
 
+        /// <summary>
+        /// Date text written by older saves in place of CreationDate.
+        /// </summary>
+        public string DateCreated;
+
         public string Category;
 
         /// <summary>

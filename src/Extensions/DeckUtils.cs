@@ -138,7 +138,7 @@ namespace DeckShelf.Extensions
         /// "Empty" slots count as cost-0 cards and "Error" slots are skipped, so they do not lower
         /// the average.
         /// </summary>
-        internal static float GetAverageElixirCost(List<string> deck)
+        internal static float GetAverageElixirCost(this List<string> deck)
         {
             var temp = new List<Card>();
 
@@ -159,7 +159,7 @@ namespace DeckShelf.Extensions
             return (float)Math.Round(temp.Select(card => card.elixir).Average(), 1);
         }
 
-        internal static int IndexOfDeck(SavedDeck deck)
+        internal static int IndexOfDeck(this SavedDeck deck)
         {
             // Matches on name and the exact card order; the first match wins, and -1 means not
             // found.

@@ -33,7 +33,7 @@ namespace DeckShelf.Extensions
                 deckUrl += $"{card.id};";
             }
 
-            return (urltype == UrlType.Share) ? shareURL_endpoint + deckUrl : gameURL_endpoint + deckUrl;
+            return (urltype == UrlType.ShareURL) ? shareURL_endpoint + deckUrl : gameURL_endpoint + deckUrl;
         }
 
         public async static Task<List<string>> GetDeckFromUrl(string cr_url)

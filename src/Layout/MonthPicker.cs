@@ -45,17 +45,17 @@ namespace DeckShelf.Layout
 		/// </summary>
 		public void Init()
 		{
-			HeaderText = Resources.Localization.Get("picker_header_date");
+			HeaderText = Localization.Get("picker_header_date");
 
 			if (Device.OS == TargetPlatform.Android)
 			{
-				Headers.Add(Resources.Localization.Get("month").ToUpper());
-				Headers.Add(Resources.Localization.Get("year").ToUpper());
+				Headers.Add(Localization.Get("month").ToUpper());
+				Headers.Add(Localization.Get("year").ToUpper());
 			}
 			else
 			{
-				Headers.Add(Resources.Localization.Get("month"));
-				Headers.Add(Resources.Localization.Get("year"));
+				Headers.Add(Localization.Get("month"));
+				Headers.Add(Localization.Get("year"));
 			}
 
 			PopulateDateCollection(DeckUtils.GetDateInterval());

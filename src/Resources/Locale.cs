@@ -6,9 +6,6 @@ using System.Runtime.InteropServices;
 using Android.App;
 using Android.Content.Res;
 using Android.OS;
-using Android.Runtime;
-using Android.Views;
-using Android.Widget;
 using DeckShelf;
 
 namespace DeckShelf.Resources

@@ -6,7 +6,6 @@ using System.Threading.Tasks;
 using HtmlAgilityPack;
 using DeckShelf;
 using Newtonsoft.Json;
-using Syncfusion.Licensing;
 
 namespace DeckShelf.Services
 {

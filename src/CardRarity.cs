@@ -1,0 +1,10 @@
+namespace DeckShelf
+{
+    public enum CardRarity
+    {
+        Common,
+        Rare,
+        Epic,
+        Legendary
+    }
+}

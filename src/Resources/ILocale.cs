@@ -1,0 +1,9 @@
+namespace DeckShelf.Resources
+{
+    /// <summary>
+    /// A platform locale.
+    /// </summary>
+    interface ILocale
+    {
+    }
+}
