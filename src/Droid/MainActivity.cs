@@ -1,11 +1,14 @@
 using Android.App;
+using Android.Content;
 using Android.Content.PM;
 using Android.OS;
+using DeckShelf.Extensions;
 using FFImageLoading.Forms.Platform;
 
 namespace DeckShelf.Droid
 {
-    [Activity(Label = "Deck It", Icon = "@drawable/icon", Theme = "@style/splashscreen", MainLauncher = false, ConfigurationChanges = ConfigChanges.ScreenSize | ConfigChanges.Orientation)]
+    [Activity(Label = "Deck It", Icon = "@drawable/icon", Theme = "@style/splashscreen", MainLauncher = true, ConfigurationChanges = ConfigChanges.ScreenSize | ConfigChanges.Orientation)]
+    [IntentFilter(new[] { Intent.ActionView }, Categories = new[] { Intent.CategoryDefault, Intent.CategoryBrowsable }, DataScheme = "https", DataHost = "link.clashroyale.com", DataPathPrefix = "/deck")]
     public class MainActivity : Xamarin.Forms.Platform.Android.FormsAppCompatActivity
     {
         protected override void OnCreate(Bundle bundle)
@@ -28,6 +31,9 @@ namespace DeckShelf.Droid
             Acr.UserDialogs.UserDialogs.Init(this);
             // Height in density-independent units: 1920 px at density 3 gives 640.
             App.ScreenHeight = ((int)(Resources.DisplayMetrics.HeightPixels / Resources.DisplayMetrics.Density));
+            // A deck link that started the app is imported once MainPage has loaded the decks.
+            if (Intent?.Data != null)
+                DeckUtils.ImportedDeckURL = Intent.DataString;
             LoadApplication(new App());
         }
     }

@@ -14,14 +14,32 @@ namespace Android.App
         public Android.Content.PM.ConfigChanges ConfigurationChanges { get; set; }
     }
 
+    [AttributeUsage(AttributeTargets.Class, AllowMultiple = true)]
+    public sealed class IntentFilterAttribute : Attribute
+    {
+        public IntentFilterAttribute(string[] actions) { Actions = actions; }
+
+        public string[] Actions { get; }
+        public string[] Categories { get; set; }
+        public string DataScheme { get; set; }
+        public string DataHost { get; set; }
+        public string DataPathPrefix { get; set; }
+    }
+
     public class Activity : Android.Content.Context
     {
+        public Android.Content.Intent Intent { get; set; }
         public Android.Content.PM.ScreenOrientation RequestedOrientation { get; set; }
         public Android.Content.Res.Resources Resources { get; } = new Android.Content.Res.Resources();
 
         public virtual void SetTheme(int resId) { }
 
         protected virtual void OnCreate(Android.OS.Bundle savedInstanceState) { }
+
+        /// <summary>
+        /// What Android does when it starts the activity: calls OnCreate.
+        /// </summary>
+        public void PerformCreate(Android.OS.Bundle savedInstanceState) => OnCreate(savedInstanceState);
     }
 
     public static class Application
@@ -34,6 +52,41 @@ namespace Android.Content
 {
     public class Context
     {
+    }
+
+    public class Intent
+    {
+        public const string ActionMain = "android.intent.action.MAIN";
+        public const string ActionView = "android.intent.action.VIEW";
+        public const string CategoryDefault = "android.intent.category.DEFAULT";
+        public const string CategoryBrowsable = "android.intent.category.BROWSABLE";
+
+        public Intent(string action, Android.Net.Uri data = null)
+        {
+            Action = action;
+            Data = data;
+        }
+
+        public string Action { get; }
+        public Android.Net.Uri Data { get; }
+        public string DataString => Data?.ToString();
+    }
+}
+
+namespace Android.Net
+{
+    /// <summary>
+    /// Keeps the text it was parsed from, as Android's Uri does.
+    /// </summary>
+    public sealed class Uri
+    {
+        readonly string text;
+
+        Uri(string text) { this.text = text; }
+
+        public static Uri Parse(string uriString) => new Uri(uriString);
+
+        public override string ToString() => text;
     }
 }
 

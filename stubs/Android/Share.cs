@@ -1,4 +1,5 @@
-// Stand-in for Plugin.Share, which no registry serves here: the phone's share sheet.
+// Stand-in for Plugin.Share, which no registry serves here: the phone's share sheet, which on the
+// console prints what would be shared.
 using System.Threading.Tasks;
 using Plugin.Share.Abstractions;
 
@@ -21,8 +22,17 @@ namespace Plugin.Share
 {
     public static class CrossShare
     {
-        public static bool IsSupported => false;
+        public static bool IsSupported => true;
 
-        public static IShare Current { get; set; }
+        public static IShare Current { get; set; } = new ConsoleShare();
+    }
+
+    public class ConsoleShare : IShare
+    {
+        public Task<bool> Share(ShareMessage message)
+        {
+            System.Console.WriteLine($"[share] {message.Text} {message.Url}");
+            return Task.FromResult(true);
+        }
     }
 }
