@@ -194,7 +194,7 @@ namespace DeckShelf
         internal static async Task FetchCards()
         {
 
-            var request = WebRequest.Create("https://api.royaleapi.com/constants?keys=cards");
+            var request = WebRequest.Create((Environment.GetEnvironmentVariable("ROYALEAPI_URL") ?? "https://api.royaleapi.com") + "/constants?keys=cards");
             request.ContentType = "application/json";
             request.Headers["auth"] = "YOUR_ROYALEAPI_TOKEN";
             request.Method = "GET";

@@ -16,7 +16,7 @@ namespace DeckShelf.Services
     static class DeckCrawler
     {
 
-        const string DeckEndpoint = "https://royaleapi.com/decks/popular";
+        static string DeckEndpoint => (Environment.GetEnvironmentVariable("ROYALEAPI_URL") ?? "https://royaleapi.com") + "/decks/popular";
         /// <summary>
         /// Both placeholders are filled in GetParamString: {0} is the deck type name, {1} is "pop"
         /// or "win".

@@ -48,6 +48,33 @@ namespace Xamarin.Forms
             protected override void DisableTimer() { }
         }
 
+        /// <summary>
+        /// The app's isolated storage, kept in a folder of its own.
+        /// </summary>
+        class FolderStore : IIsolatedStorageFile
+        {
+            readonly string root;
+
+            public FolderStore(string root) { this.root = root; }
+
+            string Full(string path) => Path.Combine(root, path);
+
+            public Task CreateDirectoryAsync(string path) => Task.FromResult(Directory.CreateDirectory(Full(path)));
+
+            public Task<bool> GetDirectoryExistsAsync(string path) => Task.FromResult(Directory.Exists(Full(path)));
+
+            public Task<bool> GetFileExistsAsync(string path) => Task.FromResult(File.Exists(Full(path)));
+
+            public Task<DateTimeOffset> GetLastWriteTimeAsync(string path) =>
+                Task.FromResult(new DateTimeOffset(File.GetLastWriteTimeUtc(Full(path))));
+
+            public Task<Stream> OpenFileAsync(string path, FileMode mode, FileAccess access) =>
+                OpenFileAsync(path, mode, access, FileShare.Read);
+
+            public Task<Stream> OpenFileAsync(string path, FileMode mode, FileAccess access, FileShare share) =>
+                Task.FromResult<Stream>(new FileStream(Full(path), mode, access, share));
+        }
+
         class ConsolePlatformServices : IPlatformServices
         {
             public bool IsInvokeRequired => !Looper.MainLooper.IsCurrentThread;
@@ -84,7 +111,8 @@ namespace Xamarin.Forms
             public Task<Stream> GetStreamAsync(Uri uri, CancellationToken cancellationToken) =>
                 new HttpClient().GetStreamAsync(uri, cancellationToken);
 
-            public IIsolatedStorageFile GetUserStoreForApplication() => throw new NotSupportedException();
+            public IIsolatedStorageFile GetUserStoreForApplication() =>
+                new FolderStore(Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData), "IsolatedStorage"));
 
             // The phone would hand the link to the app that opens it.
             public void OpenUriAction(Uri uri) => Console.WriteLine($"[open] {uri}");
