@@ -114,6 +114,8 @@ namespace DeckShelf.Device
                 var name = shown[i].StyleId == null ? "" : shown[i].StyleId + " ";
                 Console.WriteLine($"{i,3} {name}{Describe(shown[i])}");
             }
+            // A blank line ends the screen.
+            Console.WriteLine();
         }
 
         static void Collect(Element element)
