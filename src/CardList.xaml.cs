@@ -1,8 +1,10 @@
 using System;
 using System.Collections.Generic;
+using System.Linq;
 using Android.Content;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
+using DeckShelf.Extensions;
 using DeckShelf.Layout;
 using Android.Gms.Ads;
 using FFImageLoading.Forms;
@@ -121,9 +123,26 @@ namespace DeckShelf
             }
 		}
 
+		/// <summary>
+		/// Puts the card images in the order of SortMode: Rarity by rarity, then elixir, then name
+		/// (Init's order); Elixir by elixir, then name; Name by name.
+		/// </summary>
 		public void ReorderList()
 		{
-
+			IList<View> images = cards_wrapLayout.Children.ToList();
+			images.Sort((x, y) =>
+			{
+				Card a = CardUtils.FindCardByIcon((CachedImage)x);
+				Card b = CardUtils.FindCardByIcon((CachedImage)y);
+				int byRarity = _sortMode == SortingMode.Rarity ? a.Rarity.CompareTo(b.Rarity) : 0;
+				int byElixir = _sortMode != SortingMode.Name ? a.elixir.CompareTo(b.elixir) : 0;
+				return byRarity != 0 ? byRarity : byElixir != 0 ? byElixir : a.name.CompareTo(b.name);
+			});
+			// Raising each image in turn to the end leaves the layout in the sorted order.
+			foreach (var image in images)
+			{
+				cards_wrapLayout.RaiseChild(image);
+			}
 		}
 	  }
 }

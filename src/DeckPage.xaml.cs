@@ -63,7 +63,7 @@ namespace DeckShelf
 			deck_cardsGrid.OnCardClicked += OnDeckCardClicked;
 			cardList.OnCardPressed += OnListCardClicked;
 			cardList.Init(CardUtils.Cards);
-			cardList.ReorderList();
+			cardList.SortMode = sortMode;
 
 			if (DeckUtils.Decks != null)
 			{
@@ -100,7 +100,7 @@ namespace DeckShelf
 			set
 			{
 				sortMode = (SortingMode)value;
-				cardList.ReorderList();
+				cardList.SortMode = sortMode;
 			}
 		}
 

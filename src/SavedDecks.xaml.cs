@@ -199,6 +199,15 @@ namespace DeckShelf
             }
         }
 
+        async void OnSettingsTapped(object sender, EventArgs e)
+        {
+            View btn = (View)sender;
+            await btn.ScaleTo(0.95, 20);
+            await btn.ScaleTo(1, 20);
+
+            OpenSettings();
+        }
+
         void OnDatePicked(object s, EventArgs e)
         {
             var date = picker_date.GetMonthYear();

@@ -1,6 +1,9 @@
 using System;
 using System.Collections.Generic;
+using System.IO;
 using System.Linq;
+using System.Text.RegularExpressions;
+using Newtonsoft.Json.Linq;
 using Xunit;
 
 namespace DeckShelf.Tests
@@ -206,5 +209,35 @@ namespace DeckShelf.Tests
             phone.Do("tab 1");
             Assert.Equal(new[] { "Hog 2.6", "My deck" }, phone.Texts("c_deck_name"));
         }
+
+        [Fact]
+        public void SettingsSheetReordersCardList()
+        {
+            var constants = Path.Combine(Path.GetDirectoryName(Programs.PathOf("RoyaleApi")), "constants.json");
+            var cards = JObject.Parse(File.ReadAllText(constants))["cards"].ToList();
+            var rarities = new List<string> { "Common", "Rare", "Epic", "Legendary" };
+            var byName = cards.OrderBy(x => (string)x["name"], StringComparer.CurrentCulture);
+            var byElixir = byName.OrderBy(x => (int)x["elixir"]);
+            var byRarity = byElixir.OrderBy(x => rarities.IndexOf((string)x["rarity"]));
+            using var phone = new Phone(api);
+
+            phone.Do("tab 2");
+            Assert.Equal(byElixir.Select(x => (string)x["key"]), ListOrder(phone.Screen));
+            var options = new[] { (0, "Rarity", byRarity), (2, "Name", byName), (1, "Elixir", byElixir) };
+            var inForce = "Elixir";
+            foreach (var (option, mode, order) in options)
+            {
+                phone.Do("tab 1");
+                var sheet = phone.Do("tap btn_settings", option.ToString());
+                Assert.Contains($"The card list is sorted by {inForce}. Sort it by:", sheet);
+                Assert.Contains($"[toast] The card list is now sorted by {mode}.", sheet);
+                phone.Do("tab 2");
+                Assert.Equal(order.Select(x => (string)x["key"]), ListOrder(phone.Screen));
+                inForce = mode;
+            }
+        }
+
+        static IEnumerable<string> ListOrder(string screen) =>
+            Regex.Matches(screen.Substring(screen.IndexOf("deck_averageElixirLabel")), @"cards-150/(.*)\.png").Select(x => x.Groups[1].Value);
     }
 }
