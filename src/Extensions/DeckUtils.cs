@@ -105,14 +105,14 @@ namespace DeckShelf.Extensions
         }
 
         /// <summary>
-        /// Older saves may lack CreationDate; it is filled from the DateCreated text, read in en-US
-        /// format.
+        /// Older saves lack CreationDate, which then loads unset (DateTime.MinValue); it is filled
+        /// from the DateCreated text, read in en-US format.
         /// </summary>
         private static void SanitizeDeckList()
         {
             for (int i = 0; i < Decks.Count; i++)
             {
-                if (Decks[i].CreationDate == null)
+                if (Decks[i].CreationDate == default(DateTime))
                     Decks[i].CreationDate = DateTime.Parse(Decks[i].DateCreated, new System.Globalization.CultureInfo("en-US"));
             }
         }

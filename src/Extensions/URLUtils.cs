@@ -63,8 +63,10 @@ namespace DeckShelf.Extensions
 
             // Substring(6) drops the "?deck=" prefix itself.
             var deck = query.Substring(index).Substring(6).Split('&')[0].Split(';');
-            // A valid deck has exactly eight ids; a trailing ';' adds an empty ninth part and
-            // fails this check.
+            // One trailing ';', as BuildDeckUrl writes after every id, leaves an empty ninth part,
+            // which is dropped. A valid deck then has exactly eight ids.
+            if (deck.Length == 9 && deck[8] == "")
+                Array.Resize(ref deck, 8);
             if (deck.Length != 8)
                 return null;
 

@@ -55,6 +55,18 @@ namespace DeckShelf.Tests
         }
 
         [Fact]
+        public async Task OlderSaveGetsItsDateFromDateCreated()
+        {
+            File.WriteAllText(Path.Combine(TestData.AppFolder, "decks.json"),
+                "[{\"Item1\": \"Old\", \"Item2\": [\"Hog Rider\", \"Musketeer\", \"Fireball\", \"Ice Spirit\", \"Skeletons\", \"Cannon\", \"The Log\", \"Ice Golem\"], \"DateCreated\": \"3/14/2020 5:30:00 PM\"}]");
+
+            await DeckUtils.LoadDecks();
+
+            Assert.Equal(new DateTime(2020, 3, 14, 17, 30, 0), Assert.Single(DeckUtils.Decks).CreationDate);
+            Assert.Equal(DeckUtils.Decks, DeckUtils.GetDecksWithDate(Tuple.Create(3, 2020)));
+        }
+
+        [Fact]
         public void FiltersFindDecksByNameCardDateAndFolder()
         {
             var hog = SavedDeck.Create("Hog cycle", new List<string>(Hog));

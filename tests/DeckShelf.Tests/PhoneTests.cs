@@ -15,7 +15,7 @@ namespace DeckShelf.Tests
     public class PhoneTests
     {
         static readonly List<string> Hog = new List<string> { "Hog Rider", "Musketeer", "Cannon", "Fireball", "The Log", "Ice Spirit", "Skeletons", "Ice Golem" };
-        const string HogLink = "https://link.clashroyale.com/deck/en?deck=26000021;26000014;27000000;28000000;28000011;26000030;26000010;26000038";
+        const string HogLink = "https://link.clashroyale.com/deck/en?deck=26000021;26000014;27000000;28000000;28000011;26000030;26000010;26000038;";
 
         readonly string api;
 
@@ -96,8 +96,8 @@ namespace DeckShelf.Tests
             var half = new List<string>(Hog) { [5] = "Empty" };
             using var phone = new Phone(api, folder: Phone.WithDecks(Saved("Alpha", half, DateTime.Now), Saved("Hog 2.6", Hog, DateTime.Now)));
 
-            Assert.Contains($"[share] Check out my deck Hog 2.6, average elixir 2.6: {HogLink};", phone.Do("tap b_share 1"));
-            Assert.Contains($"[open] {HogLink};", phone.Do("tap b_export 1"));
+            Assert.Contains($"[share] Check out my deck Hog 2.6, average elixir 2.6: {HogLink}", phone.Do("tap b_share 1"));
+            Assert.Contains($"[open] {HogLink}", phone.Do("tap b_export 1"));
             var warned = phone.Do("tap b_share 0") + phone.Do("tap b_export 0");
             Assert.Equal(2, warned.Split("[toast] Your deck has empty slots.").Length - 1);
             Assert.DoesNotContain("[share]", warned);
@@ -197,7 +197,7 @@ namespace DeckShelf.Tests
             Assert.Equal(new[] { "Hog 2.6", "Golem Beatdown", "X-Bow Cycle" }, phone.Texts("c_deck_name"));
             Assert.Equal(new[] { "2.6", "4.1", "3.0" }, phone.Texts("c_elixir"));
             Assert.Contains("c_card0 image https://royaleapi.com/static/img/cards-150/hog-rider.png", phone.Screen);
-            Assert.Contains($"[open] {HogLink};", phone.Do($"tap {phone.Number("btn_exportDeck_new.png")}"));
+            Assert.Contains($"[open] {HogLink}", phone.Do($"tap {phone.Number("btn_exportDeck_new.png")}"));
 
             phone.Do("tap btn_add 0");
             phone.Do("pick t_battlePicker 0");

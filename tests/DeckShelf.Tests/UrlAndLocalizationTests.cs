@@ -25,6 +25,14 @@ namespace DeckShelf.Tests
         }
 
         [Fact]
+        public async Task SharedLinkImportsBack()
+        {
+            var deck = new List<string> { "Ice Golem", "Hog Rider", "Musketeer", "Fireball", "Ice Spirit", "Skeletons", "Cannon", "The Log" };
+
+            Assert.Equal(deck, await URLUtils.GetDeckFromUrl(URLUtils.BuildDeckUrl(deck, UrlType.ShareURL)));
+        }
+
+        [Fact]
         public async Task DeckLinkGivesCardNames()
         {
             var deck = await URLUtils.GetDeckFromUrl(Link);
