@@ -130,10 +130,12 @@ namespace DeckShelf
 		public void ReorderList()
 		{
 			IList<View> images = cards_wrapLayout.Children.ToList();
+			// Each image's card is looked up once, not on every comparison.
+			var cardOf = images.ToDictionary(image => image, image => CardUtils.FindCardByIcon((CachedImage)image));
 			images.Sort((x, y) =>
 			{
-				Card a = CardUtils.FindCardByIcon((CachedImage)x);
-				Card b = CardUtils.FindCardByIcon((CachedImage)y);
+				Card a = cardOf[(View)x];
+				Card b = cardOf[(View)y];
 				int byRarity = _sortMode == SortingMode.Rarity ? a.Rarity.CompareTo(b.Rarity) : 0;
 				int byElixir = _sortMode != SortingMode.Name ? a.elixir.CompareTo(b.elixir) : 0;
 				return byRarity != 0 ? byRarity : byElixir != 0 ? byElixir : a.name.CompareTo(b.name);

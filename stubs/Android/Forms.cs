@@ -2,9 +2,7 @@
 // needs an Android build. It runs Xamarin.Forms on the main looper and shows the app on a console:
 // alerts and opened links are printed, and animations end at once.
 using System;
-using System.Collections.Generic;
 using System.IO;
-using System.Linq;
 using System.Net.Http;
 using System.Reflection;
 using System.Security.Cryptography;
