@@ -71,9 +71,10 @@ namespace DeckShelf
 				{
 					// With no saved decks, one empty deck is added first so index 0 exists before
 					// SetActiveDeck reads it.
-					DeckUtils.Decks.Add(SavedDeck.Create(Localization.Get("new_deck"), Deck.Empty));
+					SavedDeck newDeck = SavedDeck.Create(Localization.Get("new_deck"), Deck.Empty);
+					DeckUtils.Decks.Add(newDeck);
 					SetActiveDeck(0);
-					savedDecksPage.CreateNewCard(new SavedDeck { Item1 = Localization.Get("new_deck"), Item2 = Deck.Empty });
+					savedDecksPage.CreateNewCard(newDeck);
 				}
 				else
 				{

@@ -624,10 +624,9 @@ namespace DeckShelf
         {
             SavedDeck newDeck =  SavedDeck.Create(name, Deck.Empty);
             DeckUtils.Decks.Add(newDeck);
+            DeckUtils.SaveDecks();
 
-            // The card gets its own SavedDeck instance instead of newDeck, so filter lookups that
-            // use Contains on DeckObject may not find this card.
-            CreateCard(new SavedDeck() { Item1 = name, Item2 = Deck.Empty });
+            CreateCard(newDeck);
             // The new deck was appended, so it is at Count - 1.
             parent.DeckPage.ActiveDeckIndex = DeckUtils.Decks.Count - 1;
             parent.NavigateToEditDeck();

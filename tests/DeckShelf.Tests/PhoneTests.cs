@@ -39,6 +39,9 @@ namespace DeckShelf.Tests
             Assert.Equal(new[] { "Cycle" }, phone.Texts("activeDeckLabel"));
             phone.Do("tab 1");
             Assert.Equal(new[] { "Cycle", "My deck" }, phone.Texts("c_deck_name"));
+            phone.Do("type t_search cyc");
+            Assert.Equal(new[] { "Cycle" }, phone.Texts("c_deck_name"));
+            Assert.Contains(phone.SavedDecks(), deck => deck.Item1 == "Cycle");
         }
 
         [Fact]
