@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using System.IO;
 
 namespace DeckShelf.Tests
 {
@@ -13,8 +12,7 @@ namespace DeckShelf.Tests
         /// </summary>
         public static void UseNewAppFolder()
         {
-            var home = Path.Combine(Path.GetTempPath(), "deckshelf-tests", Guid.NewGuid().ToString("N"));
-            Environment.SetEnvironmentVariable("XDG_DATA_HOME", home);
+            Environment.SetEnvironmentVariable("XDG_DATA_HOME", Phone.NewFolder());
             AppFolder = Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData, Environment.SpecialFolderOption.Create);
         }
 
