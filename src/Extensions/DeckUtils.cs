@@ -64,13 +64,14 @@ namespace DeckShelf.Extensions
 
                     try
                     {
-                        Decks = JsonConvert.DeserializeObject<List<SavedDeck>>(json);
+                        Decks = JsonConvert.DeserializeObject<List<SavedDeck>>(json) ?? throw new JsonSerializationException("The deck file holds no list.");
                         SanitizeDeckList();
                     }
 
-                    catch (JsonSerializationException)
+                    catch (JsonException)
                     {
                         File.Delete(Path.Combine(folder, "activeDeck.txt"));
+                        ActiveDeckIndex = 0;
 
                         var newData = new List<SavedDeck>();
                         newData.Add(SavedDeck.Empty);
@@ -88,6 +89,7 @@ namespace DeckShelf.Extensions
                 catch (FileNotFoundException)
                 {
                     File.Delete(Path.Combine(folder, "activeDeck.txt"));
+                    ActiveDeckIndex = 0;
 
                     var newData = new List<SavedDeck>();
 
@@ -124,11 +126,15 @@ namespace DeckShelf.Extensions
 
             try
             {
-                // A missing file gives 0; text that is not a number throws.
+                // A missing file, or text that is not a number, gives 0.
                 var index = File.ReadAllText(filePath);
                 return int.Parse(index);
             }
             catch (FileNotFoundException)
+            {
+                return 0;
+            }
+            catch (FormatException)
             {
                 return 0;
             }

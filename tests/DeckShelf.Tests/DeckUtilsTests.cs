@@ -40,15 +40,19 @@ namespace DeckShelf.Tests
         }
 
         [Theory]
-        [InlineData(null)]
-        [InlineData("{\"Item1\": \"not a list\"}")]
-        public async Task MissingOrWrongDeckFileGivesOneEmptyDeck(string content)
+        [InlineData(null, "2")]
+        [InlineData("{\"Item1\": \"not a list\"}", "2")]
+        [InlineData("[{\"Item1\": \"Cut", "2")]
+        [InlineData("", "")]
+        public async Task MissingOrWrongDeckFilesGiveOneEmptyActiveDeck(string content, string activeDeck)
         {
             if (content != null)
                 File.WriteAllText(Path.Combine(TestData.AppFolder, "decks.json"), content);
+            File.WriteAllText(Path.Combine(TestData.AppFolder, "activeDeck.txt"), activeDeck);
 
             await DeckUtils.LoadDecks();
 
+            Assert.Equal(0, DeckUtils.ActiveDeckIndex);
             var deck = Assert.Single(DeckUtils.Decks);
             Assert.Equal(Deck.Empty, deck.Item2);
             Assert.Contains("\"Empty\"", File.ReadAllText(Path.Combine(TestData.AppFolder, "decks.json")));
