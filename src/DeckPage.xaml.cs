@@ -88,9 +88,11 @@ namespace DeckShelf
 			get { return activeDeckIndex; }
 			set
 			{
-				// Keeps the page's index and the shared one in step, then reloads the shown deck.
+				// Keeps the page's index and the shared one in step, saves it, then reloads the
+				// shown deck.
 				activeDeckIndex = value;
 				DeckUtils.ActiveDeckIndex = value;
+				DeckUtils.SaveDecks();
 				SetActiveDeck(value);
 			}
 		}

@@ -533,10 +533,10 @@ namespace DeckShelf
             }
             catch (Exception) { }
 
-            // Moving the active index back by one keeps it in range after a removal; it stays at 0
-            // once it reaches 0.
-            if (parent.DeckPage.ActiveDeckIndex > 0)
-                parent.DeckPage.ActiveDeckIndex--;
+            // The active index follows its deck when one before it is removed. Removing the active
+            // deck itself shows the one before it, or the new first deck, while any deck is left.
+            if (index <= parent.DeckPage.ActiveDeckIndex && DeckUtils.Decks.Count > 0)
+                parent.DeckPage.ActiveDeckIndex = Math.Max(parent.DeckPage.ActiveDeckIndex - 1, 0);
         }
         #endregion
 

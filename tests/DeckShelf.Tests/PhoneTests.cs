@@ -110,20 +110,38 @@ namespace DeckShelf.Tests
         [Fact]
         public void SavedDeckCardEditsFilesAndDeletes()
         {
-            using var phone = new Phone(api, folder: Phone.WithDecks(Saved("Alpha", Hog, DateTime.Now), Saved("Hog 2.6", Hog, DateTime.Now)));
+            string folder = Phone.WithDecks(Saved("Alpha", Hog, DateTime.Now), Saved("Hog 2.6", Hog, DateTime.Now), Saved("Yeti", Hog, DateTime.Now), Saved("Zeta", Hog, DateTime.Now));
+            using (var phone = new Phone(api, folder: folder))
+            {
+                phone.Do("tap btn_changeCategory 1", "ladder");
+                Assert.Equal("LADDER", phone.SavedDecks()[1].Category);
+                Assert.Contains("[confirm] Delete deck: Do you really want to delete Alpha?", phone.Do("tap b_delete 0", "n"));
+                Assert.Equal(4, phone.SavedDecks().Count);
 
-            phone.Do("tap btn_changeCategory 1", "ladder");
-            Assert.Equal("LADDER", phone.SavedDecks()[1].Category);
-            Assert.Contains("[confirm] Delete deck: Do you really want to delete Alpha?", phone.Do("tap b_delete 0", "n"));
-            Assert.Equal(2, phone.SavedDecks().Count);
-            phone.Do("tap b_delete 0", "y");
-            Assert.Equal(new[] { "Hog 2.6" }, phone.SavedDecks().Select(x => x.Item1));
-            Assert.Equal(new[] { "Hog 2.6" }, phone.Texts("c_deck_name"));
+                phone.Do("tap b_edit 1");
+                Assert.Contains("[2 Build]", phone.Screen);
+                Assert.Equal(new[] { "Hog 2.6" }, phone.Texts("activeDeckLabel"));
+                Assert.Equal(new[] { "Average elixir: 2.6" }, phone.Texts("deck_averageElixirLabel"));
 
-            phone.Do("tap b_edit 0");
-            Assert.Contains("[2 Build]", phone.Screen);
-            Assert.Equal(new[] { "Hog 2.6" }, phone.Texts("activeDeckLabel"));
-            Assert.Equal(new[] { "Average elixir: 2.6" }, phone.Texts("deck_averageElixirLabel"));
+                // Decks after and before the active one are deleted; it stays the active deck.
+                phone.Do("tab 1");
+                phone.Do("tap b_delete 3", "y");
+                phone.Do("tap b_delete 0", "y");
+                Assert.Equal(new[] { "Hog 2.6", "Yeti" }, phone.SavedDecks().Select(x => x.Item1));
+                Assert.Equal(new[] { "Hog 2.6", "Yeti" }, phone.Texts("c_deck_name"));
+                phone.Do("tab 2");
+                Assert.Equal(new[] { "Hog 2.6" }, phone.Texts("activeDeckLabel"));
+            }
+            using (var phone = new Phone(api, folder: folder))
+            {
+                phone.Do("tab 2");
+                Assert.Equal(new[] { "Hog 2.6" }, phone.Texts("activeDeckLabel"));
+                // Deleting the active first deck shows the next one.
+                phone.Do("tab 1");
+                phone.Do("tap b_delete 0", "y");
+                phone.Do("tab 2");
+                Assert.Equal(new[] { "Yeti" }, phone.Texts("activeDeckLabel"));
+            }
         }
 
         [Fact]
