@@ -54,10 +54,10 @@ namespace DeckShelf.Droid
                 _interstitialAd.LoadAd(new AdRequest.Builder().Build());
             };
 
-            // Copies the current delegates at load time; setting OpenedAction or ClosedAction
-            // later does not reach the listener.
-            listener.ClosedAction = ClosedAction;
-            listener.OpenedAction = OpenedAction;
+            // The listener calls the current delegates, so actions set after the service was
+            // obtained still run when the ad closes.
+            listener.ClosedAction = () => ClosedAction();
+            listener.OpenedAction = () => OpenedAction();
         }
 
         public const bool TEST_MODE = false;
