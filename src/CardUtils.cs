@@ -202,8 +202,7 @@ namespace DeckShelf
             try
             {
                 var response = (HttpWebResponse)await request.GetResponseAsync();
-                // A non-OK status sets WebStatus, but the body is still read below and overwrites
-                // cardJSON.
+                // A non-OK status sets WebStatus and leaves cardJSON null; its body is not read.
                 if (response.StatusCode != HttpStatusCode.OK)
                 {
                     Console.Out.WriteLine("Error fetching data. Server returned status code: {0}", response.StatusCode);
@@ -216,6 +215,7 @@ namespace DeckShelf
                     else WebStatus = "network_error";
 
                     cardJSON = null;
+                    return;
                 }
 
                 using (var content = new StreamReader(response.GetResponseStream()))

@@ -116,8 +116,11 @@ namespace DeckShelf
             while (token.IsCancellationRequested == false)
             {
                 // A random 0-29 ms pause before each cycle keeps the eight cards from rotating in
-                // unison.
-                await Task.Delay(rng.Next(0, 30));
+                // unison. The eight loops share rng, which is not thread-safe, so it is locked.
+                int pause;
+                lock (rng)
+                    pause = rng.Next(0, 30);
+                await Task.Delay(pause);
                 // One cycle swings -3, 0, +3, 0 degrees at 40 ms per step, about 160 ms plus the
                 // pause.
                 await image.RotateTo(-3, 40);
