@@ -624,7 +624,6 @@ namespace DeckShelf
         {
             SavedDeck newDeck =  SavedDeck.Create(name, Deck.Empty);
             DeckUtils.Decks.Add(newDeck);
-            DeckUtils.SaveDecks();
 
             CreateCard(newDeck);
             // The new deck was appended, so it is at Count - 1.
