@@ -51,14 +51,14 @@ namespace DeckShelf
 				savedDecksPage = (SavedDecks)parent.Children[1];
 				SetLoadingState(true, Localization.Get("loading"));
 				activeDeckIndex = DeckUtils.ActiveDeckIndex;
-				await DoStuff();
+				await InitializeDeckBuilder();
 				SetLoadingState(false);
 
 				created = true;
 			}
 		}
 
-		async System.Threading.Tasks.Task DoStuff()
+		async System.Threading.Tasks.Task InitializeDeckBuilder()
 		{
 			deck_cardsGrid.OnCardClicked += OnDeckCardClicked;
 			cardList.OnCardPressed += OnListCardClicked;
@@ -240,8 +240,8 @@ namespace DeckShelf
 				{
 					if (result.Text == "")
 					{
-						var t2 = new ToastConfig(Localization.Get("folder_cannot_be_empty"));
-						UserDialogs.Instance.Toast(t2);
+						var toast = new ToastConfig(Localization.Get("folder_cannot_be_empty"));
+						UserDialogs.Instance.Toast(toast);
 					}
 					else
 					{
@@ -278,8 +278,8 @@ namespace DeckShelf
 				{
 					if (result.Text == "")
 					{
-						var ct = new ToastConfig(Localization.Get("deck_name_cannot_be_empty"));
-						UserDialogs.Instance.Toast(ct);
+						var toast = new ToastConfig(Localization.Get("deck_name_cannot_be_empty"));
+						UserDialogs.Instance.Toast(toast);
 					}
 					else
 					{
