@@ -6,6 +6,7 @@ using System.Linq;
 using System.Threading.Tasks;
 using Acr.UserDialogs;
 using DeckShelf.Extensions;
+using DeckShelf.Resources;
 using Syncfusion.SfPicker.XForms;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
@@ -31,7 +32,7 @@ namespace DeckShelf
         bool filter_folder = false;
 
         int cardIndex = 0;
-        List<string> sortmodes = new List<string>() { DeckShelf.Resources.Localization.Get("sorting_by_rarity"), DeckShelf.Resources.Localization.Get("sorting_by_elixir"), DeckShelf.Resources.Localization.Get("sorting_by_name") };
+        List<string> sortmodes = new List<string>() { Localization.Get("sorting_by_rarity"), Localization.Get("sorting_by_elixir"), Localization.Get("sorting_by_name") };
 
         Random random = new Random();
 
@@ -49,7 +50,7 @@ namespace DeckShelf
             // The loading text is localized here because the XAML default is fixed English text.
             if (loadingLabel.IsVisible)
             {
-                loadingLabel.Text = DeckShelf.Resources.Localization.Get("loading_saved_decks");
+                loadingLabel.Text = Localization.Get("loading_saved_decks");
             }
         }
 
@@ -73,7 +74,7 @@ namespace DeckShelf
                 // not saved here.
                 if (DeckUtils.Decks?.Count == 0)
                 {
-                    SavedDeck newDeck = SavedDeck.Create(DeckShelf.Resources.Localization.Get("new_deck"), Deck.Empty);
+                    SavedDeck newDeck = SavedDeck.Create(Localization.Get("new_deck"), Deck.Empty);
                     DeckUtils.Decks.Add(newDeck);
                     DeckUtils.ActiveDeckIndex = 0;
                 }
@@ -90,8 +91,8 @@ namespace DeckShelf
                 picker_folder.ItemsSource = categories;
                 picker_folder.OkButtonClicked += OnFolderPicked;
 
-                addLabel.Text = DeckShelf.Resources.Localization.Get("add_some_decks");
-                picker_folder.HeaderText = DeckShelf.Resources.Localization.Get("picker_header_folder");
+                addLabel.Text = Localization.Get("add_some_decks");
+                picker_folder.HeaderText = Localization.Get("picker_header_folder");
 
                 created = true;
             }
@@ -188,7 +189,7 @@ namespace DeckShelf
                 if (categories.Count > 0)
                     picker_folder.IsOpen = true;
                 else
-                    await DisplayAlert(DeckShelf.Resources.Localization.Get("folder_help_title"), DeckShelf.Resources.Localization.Get("folder_help_message"), DeckShelf.Resources.Localization.Get("ok"));
+                    await DisplayAlert(Localization.Get("folder_help_title"), Localization.Get("folder_help_message"), Localization.Get("ok"));
             }
             else
             {
@@ -278,12 +279,12 @@ namespace DeckShelf
         {
             var prompt = new PromptConfig()
             {
-                Title = DeckShelf.Resources.Localization.Get("assign_folder_title"),
-                Message = DeckShelf.Resources.Localization.Get("assign_folder_message"),
-                Placeholder = DeckShelf.Resources.Localization.Get("assign_folder_placeholder"),
-                OkText = DeckShelf.Resources.Localization.Get("ok"),
+                Title = Localization.Get("assign_folder_title"),
+                Message = Localization.Get("assign_folder_message"),
+                Placeholder = Localization.Get("assign_folder_placeholder"),
+                OkText = Localization.Get("ok"),
                 IsCancellable = true,
-                CancelText = DeckShelf.Resources.Localization.Get("cancel"),
+                CancelText = Localization.Get("cancel"),
                 OnAction = (result) =>
                 {
                     if (!result.Ok)
@@ -293,7 +294,7 @@ namespace DeckShelf
                     // that differ only by case are merged into one.
                     if (result.Text == "")
                     {
-                        var userToast = new ToastConfig(DeckShelf.Resources.Localization.Get("folder_cannot_be_empty"));
+                        var userToast = new ToastConfig(Localization.Get("folder_cannot_be_empty"));
                         UserDialogs.Instance.Toast(userToast);
                         return;
                     }
@@ -349,12 +350,12 @@ namespace DeckShelf
                     DependencyService.Get<IInterstitialAd>().ClosedAction = new Action(() => { });
                     DependencyService.Get<IInterstitialAd>().ShowInterstitial();
 
-                    UserDialogs.Instance.Toast(DeckShelf.Resources.Localization.Get("empty_cards_warning"), TimeSpan.FromSeconds(8));
+                    UserDialogs.Instance.Toast(Localization.Get("empty_cards_warning"), TimeSpan.FromSeconds(8));
                     parent.FirstInterstitial = false;
                 }
                 else
                 {
-                    UserDialogs.Instance.Toast(DeckShelf.Resources.Localization.Get("empty_cards_warning"));
+                    UserDialogs.Instance.Toast(Localization.Get("empty_cards_warning"));
                 }
                 return;
             }
@@ -363,7 +364,7 @@ namespace DeckShelf
 
             if (url == null)
             {
-                ToastConfig builder = new ToastConfig(DeckShelf.Resources.Localization.Get("error_export_card")) { Duration = TimeSpan.FromSeconds(10) };
+                ToastConfig builder = new ToastConfig(Localization.Get("error_export_card")) { Duration = TimeSpan.FromSeconds(10) };
 
                 // An ad is always shown on the first interstitial opportunity, and after that
                 // about half the time (Next(0, 2) == 0).
@@ -381,11 +382,11 @@ namespace DeckShelf
             }
             else
             {
-                ToastConfig toastBuilder = new ToastConfig(DeckShelf.Resources.Localization.Get("opening_in_cr"))
+                ToastConfig toastBuilder = new ToastConfig(Localization.Get("opening_in_cr"))
                 {
                     Action = new ToastAction()
                     {
-                        Text = DeckShelf.Resources.Localization.Get("not_working"),
+                        Text = Localization.Get("not_working"),
                         TextColor = System.Drawing.Color.FromArgb(66, 134, 244),
                         Action = () =>
                         {
@@ -427,7 +428,7 @@ namespace DeckShelf
 
                 if (deckCards.IndexOf("Empty") != -1)
                 {
-                    UserDialogs.Instance.Toast(DeckShelf.Resources.Localization.Get("empty_cards_warning"));
+                    UserDialogs.Instance.Toast(Localization.Get("empty_cards_warning"));
                     return;
                 }
 
@@ -437,27 +438,27 @@ namespace DeckShelf
                 {
                     string url = URLUtils.BuildDeckUrl(deckCards, UrlType.ShareURL);
 
-                    if (!await Plugin.Share.CrossShare.Current.Share(new Plugin.Share.Abstractions.ShareMessage { Url = url, Text = String.Format(DeckShelf.Resources.Localization.Get("share_content_message"), avgElixir, deck.Item1) }))
+                    if (!await Plugin.Share.CrossShare.Current.Share(new Plugin.Share.Abstractions.ShareMessage { Url = url, Text = String.Format(Localization.Get("share_content_message"), avgElixir, deck.Item1) }))
                     {
-                        UserDialogs.Instance.Alert(DeckShelf.Resources.Localization.Get("share_error"));
+                        UserDialogs.Instance.Alert(Localization.Get("share_error"));
                     }
                 };
                 DependencyService.Get<IInterstitialAd>().ShowInterstitial();
             }
             else
             {
-                UserDialogs.Instance.Alert(DeckShelf.Resources.Localization.Get("sharing_unsupported"), DeckShelf.Resources.Localization.Get("share_error_title"));
+                UserDialogs.Instance.Alert(Localization.Get("sharing_unsupported"), Localization.Get("share_error_title"));
             }
         }
 
         void OnCardDeleteClicked(object sender, SavedDeck deck)
         {
-            var conifrmConfig = new ConfirmConfig()
+            var confirmConfig = new ConfirmConfig()
             {
-                Title = DeckShelf.Resources.Localization.Get("confirm_deletion"),
-                OkText = DeckShelf.Resources.Localization.Get("yes"),
-                CancelText = DeckShelf.Resources.Localization.Get("no"),
-                Message = String.Format(DeckShelf.Resources.Localization.Get("delete_confirmation"), deck.Item1),
+                Title = Localization.Get("confirm_deletion"),
+                OkText = Localization.Get("yes"),
+                CancelText = Localization.Get("no"),
+                Message = String.Format(Localization.Get("delete_confirmation"), deck.Item1),
                 OnAction = (confirmed) =>
                 {
                     if (confirmed)
@@ -488,7 +489,7 @@ namespace DeckShelf
                 }
             };
 
-            UserDialogs.Instance.Confirm(conifrmConfig);
+            UserDialogs.Instance.Confirm(confirmConfig);
         }
 
         void OnCardEditClicked(object sender, SavedDeck deck)
@@ -567,14 +568,14 @@ namespace DeckShelf
         {
             var config = new ActionSheetConfig()
             {
-                Message = String.Format(DeckShelf.Resources.Localization.Get("sorting_settings_prompt"), sortmodes[parent.DeckPage.SortMode]),
+                Message = String.Format(Localization.Get("sorting_settings_prompt"), sortmodes[parent.DeckPage.SortMode]),
                 Options = new List<ActionSheetOption>()
                 {
                     new ActionSheetOption(sortmodes[0], () => { parent.DeckPage.SortMode = 0; CreateSortChangedToast(); }),
                     new ActionSheetOption(sortmodes[1], () => { parent.DeckPage.SortMode = 1; CreateSortChangedToast(); }),
                     new ActionSheetOption(sortmodes[2], () => { parent.DeckPage.SortMode = 2; CreateSortChangedToast(); })
                 },
-                Title = DeckShelf.Resources.Localization.Get("sorting_settings_title"),
+                Title = Localization.Get("sorting_settings_title"),
                 UseBottomSheet = false
             };
 
@@ -583,19 +584,19 @@ namespace DeckShelf
 
         void CreateSortChangedToast()
         {
-            UserDialogs.Instance.Toast(String.Format(DeckShelf.Resources.Localization.Get("sorting_mode_changed"), sortmodes[parent.DeckPage.SortMode]));
+            UserDialogs.Instance.Toast(String.Format(Localization.Get("sorting_mode_changed"), sortmodes[parent.DeckPage.SortMode]));
         }
 
         void AddNewDeck()
         {
             var promptConfig = new PromptConfig()
             {
-                Title = DeckShelf.Resources.Localization.Get("new_deck"),
-                Message = DeckShelf.Resources.Localization.Get("new_deck_prompt"),
-                Placeholder = DeckShelf.Resources.Localization.Get("deck_name_placeholder"),
-                OkText = DeckShelf.Resources.Localization.Get("ok"),
+                Title = Localization.Get("new_deck"),
+                Message = Localization.Get("new_deck_prompt"),
+                Placeholder = Localization.Get("deck_name_placeholder"),
+                OkText = Localization.Get("ok"),
                 IsCancellable = true,
-                CancelText = DeckShelf.Resources.Localization.Get("cancel"),
+                CancelText = Localization.Get("cancel"),
                 OnAction = (result) =>
                 {
                     if (!result.Ok)
@@ -603,7 +604,7 @@ namespace DeckShelf
 
                     if (result.Text == "")
                     {
-                        var userToast = new ToastConfig(DeckShelf.Resources.Localization.Get("deck_name_cannot_be_empty"));
+                        var userToast = new ToastConfig(Localization.Get("deck_name_cannot_be_empty"));
                         userToast.Duration = TimeSpan.FromSeconds(8);
 
                         DependencyService.Get<IInterstitialAd>().ClosedAction = new Action(() => { });
