@@ -24,14 +24,12 @@ namespace DeckShelf.Extensions
 
             // FileMode.Create truncates, so a shorter list leaves no old data behind.
             using (var file = File.Open(Path.Combine(folder, "decks.json"), FileMode.Create, FileAccess.Write))
-            using (var File = new StreamWriter(file))
-                File.Write(json);
+            using (var writer = new StreamWriter(file))
+                writer.Write(json);
 
-            var folder2 = Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData);
-
-            using (var file = File.Open(Path.Combine(folder2, "activeDeck.txt"), FileMode.Create, FileAccess.Write))
-            using (var File = new StreamWriter(file))
-                File.Write(ActiveDeckIndex);
+            using (var file = File.Open(Path.Combine(folder, "activeDeck.txt"), FileMode.Create, FileAccess.Write))
+            using (var writer = new StreamWriter(file))
+                writer.Write(ActiveDeckIndex);
         }
 
         /// <summary>
@@ -76,11 +74,11 @@ namespace DeckShelf.Extensions
                         var newData = new List<SavedDeck>();
                         newData.Add(SavedDeck.Empty);
 
-                        var json3 = JsonConvert.SerializeObject(newData);
+                        var newJson = JsonConvert.SerializeObject(newData);
 
-                        using (var file2 = File.Open(filePath, FileMode.Create, FileAccess.Write))
-                        using (var File = new StreamWriter(file2))
-                            File.Write(json3);
+                        using (var file = File.Open(filePath, FileMode.Create, FileAccess.Write))
+                        using (var writer = new StreamWriter(file))
+                            writer.Write(newJson);
 
                         Decks = newData;
                     }
@@ -95,11 +93,11 @@ namespace DeckShelf.Extensions
 
                     newData.Add(SavedDeck.Empty);
 
-                    var json3 = JsonConvert.SerializeObject(newData);
+                    var newJson = JsonConvert.SerializeObject(newData);
 
                     using (var file = File.Open(filePath, FileMode.Create, FileAccess.Write))
-                    using (var File = new StreamWriter(file))
-                        File.Write(json3);
+                    using (var writer = new StreamWriter(file))
+                        writer.Write(newJson);
 
                     Decks = newData;
                 }
@@ -146,23 +144,23 @@ namespace DeckShelf.Extensions
         /// </summary>
         internal static float GetAverageElixirCost(this List<string> deck)
         {
-            var temp = new List<Card>();
+            var cards = new List<Card>();
 
             foreach (var card in deck)
             {
                 if (card == "Empty")
-                    temp.Add(Card.Empty);
+                    cards.Add(Card.Empty);
 
                 else if (card == "Error")
                     continue;
 
                 else
-                    temp.Add(CardUtils.FindCardByName(card));
+                    cards.Add(CardUtils.FindCardByName(card));
             }
 
             // Rounded to one decimal: costs 3,4,4,5 average 4.0. Average throws if every slot was
             // "Error".
-            return (float)Math.Round(temp.Select(card => card.elixir).Average(), 1);
+            return (float)Math.Round(cards.Select(card => card.elixir).Average(), 1);
         }
 
         internal static int IndexOfDeck(this SavedDeck deck)
