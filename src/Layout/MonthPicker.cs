@@ -20,10 +20,10 @@ namespace DeckShelf.Layout
 		public Tuple<int, int> GetMonthYear()
 		{
 			// SelectedIndex holds one index per column: month column first, then year column.
-			List<int> temp = (SelectedIndex as IEnumerable<int>).ToList<int>();
+			List<int> selectedIndexes = (SelectedIndex as IEnumerable<int>).ToList<int>();
 			// Month column is zero-based, so index 0 gives month 1 (January).
-			int month = temp[0] + 1;
-			int year_index = temp[1];
+			int month = selectedIndexes[0] + 1;
+			int year_index = selectedIndexes[1];
 			// Year index is mapped back through Year, so index 0 with interval 2019..2021 gives
 			// 2019.
 			int year = (int)Year[year_index];

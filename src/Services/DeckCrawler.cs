@@ -86,12 +86,12 @@ namespace DeckShelf.Services
             #region HTTP GET
             try
             {
-                var request = await client.GetAsync(DeckEndpoint + GetParamString(type));
+                var response = await client.GetAsync(DeckEndpoint + GetParamString(type));
 
-                if (!request.IsSuccessStatusCode)
+                if (!response.IsSuccessStatusCode)
                     return null;
 
-                result = await request.Content.ReadAsStringAsync();
+                result = await response.Content.ReadAsStringAsync();
             }
             catch (Exception)
             {
@@ -118,9 +118,9 @@ namespace DeckShelf.Services
 
                     // The second child's id holds the card keys after a five-character prefix,
                     // separated by commas.
-                    var itemsx = cont[1].Id.Substring(5).Split(',');
+                    var cardKeys = cont[1].Id.Substring(5).Split(',');
 
-                    return new ExtractedDeck(name, itemsx);
+                    return new ExtractedDeck(name, cardKeys);
                 }).ToArray();
             }
             catch (Exception)
