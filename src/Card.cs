@@ -36,7 +36,7 @@ namespace DeckShelf
                     ErrorPlaceholder = "card_socket_error.png",
                     DownsampleHeight = 150
                 };
-                Card c = new Card
+                return new Card
                 {
                     key = "empty",
                     id = "empty",
@@ -45,7 +45,6 @@ namespace DeckShelf
                     Icon = image,
                     IconId = image.Id
                 };
-                return c;
             }
         }
         /// <summary>
@@ -70,7 +69,7 @@ namespace DeckShelf
                 };
                 // Key "error" is what IsError checks, and FindCardByKey("error") returns this
                 // card.
-                Card c = new Card
+                return new Card
                 {
                     key = "error",
                     id = "error",
@@ -79,7 +78,6 @@ namespace DeckShelf
                     Icon = image,
                     IconId = image.Id
                 };
-                return c;
             }
         }
     }

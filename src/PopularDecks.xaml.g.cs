@@ -101,7 +101,7 @@ namespace DeckShelf {
         
         private void CreateCompactCard(Services.ExtractedDeck deck)
         {
-            var deckCardNames = System.Linq.Enumerable.ToList(System.Linq.Enumerable.Select(deck.CardKeys, x => CardUtils.FindCardByKey(x).name));
+            var deckCardNames = deck.CardKeys.Select(x => CardUtils.FindCardByKey(x).name).ToList();
 
             var card                = new global::DeckShelf.Layout.CompactDeck();
             card.DeckName           = deck.Name;
